@@ -22,6 +22,7 @@ namespace DBSchemaViewer.Tests
             public void CreateRelationControl(EntityRelation newRelation) { Calls.Add($"Relation {newRelation.TableOriginID}->{newRelation.TableDestinationID}"); }
             public void RefreshMainCanvas() { Calls.Add("Refresh"); }
             public void UpdateRelationControlCanvasPosition(EntityRelation relation) { Calls.Add("MoveRelation " + relation.InternalID); }
+            public void UpdateTableEntityOnControlButNotUI(EntityTable modifiedTable) { Calls.Add($"TableEntity {modifiedTable.Name} FK {modifiedTable.Fields[0].IsForeignKey}"); }
         }
 
         private readonly ControllerRunner _controller = new ControllerRunner();
@@ -71,6 +72,21 @@ namespace DBSchemaViewer.Tests
 
             Assert.Equal(new[] { "MoveRelation " + _relation.InternalID }, _view.Calls);
             Assert.Equal(new Point(520, 180), new TableDAL().GetTable(_order.InternalID).CanvasCoordinates);
+        }
+
+        [Fact]
+        public void CreateRelationStoresItMarksTheForeignKeyAndDrawsIt()
+        {
+            LoadSavedDiagram();
+            _view.Calls.Clear();
+            EntityRelation dragged = TestData.Relation(_customer.InternalID, _customer.Fields[0].InternalID, _order.InternalID, _order.Fields[0].InternalID);
+
+            _controller.RunCommand(_view, new MsgCreateRelation(MessageType.CreateRelation) { relation = dragged });
+
+            EntityRelation stored = new RelationDAL().GetRelationByRelationID(dragged.InternalID);
+            Assert.Equal(_order.Fields[0].InternalID, stored.RelationFields[0].FieldDestination);
+            Assert.True(new TableDAL().GetTableField(_order.InternalID, _order.Fields[0].InternalID).IsForeignKey);
+            Assert.Equal(new[] { $"Relation {_customer.InternalID}->{_order.InternalID}", "TableEntity Order FK True" }, _view.Calls);
         }
     }
 }

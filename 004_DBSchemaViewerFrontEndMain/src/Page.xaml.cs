@@ -151,7 +151,7 @@ namespace DBSchemaViewer.FrontEnd.Main
 
 			switch (e.mouseCommand)
 			{
-			case TableCtlMouseOperationBubblingArgs.MouseOperationCommandsEnum.MoveTable:
+			case TableCtlMouseOperationBubblingArgs.MouseOperationCommandsEnum.DRAG_TABLE:
 				
 				_TableMoveByDraggingTableObject = r;
 				// Capturing the mouse keeps move and button-up events arriving while the pointer
@@ -160,6 +160,17 @@ namespace DBSchemaViewer.FrontEnd.Main
 				_TableMoveByDraggingTrackingMouse = true;
 
                 Cursor = Cursors.Hand;
+
+				break;
+			case TableCtlMouseOperationBubblingArgs.MouseOperationCommandsEnum.CREATE_RELATION:
+
+				//The relation starts on the pressed field; its destination is set when a field is released
+				_relationByDragging = new EntityRelation();
+				_relationByDragging.TableOriginID = r.EntityTable_info.InternalID;
+				_relationByDragging.LstRelationFields = new List<EntityRelationField>() { new EntityRelationField() { FieldOrigin = e.fieldID } };
+
+				_temporaryRelationControlToShowMotionWhenDragging = CreateTemporaryRelationControl(_relationByDragging, SumToolBarAddScrollAndZoomOffsetsToCurrentMousePosition(e.mousePosition));
+				_CreateRelationByDraggingTrackingMouse = true;
 
 				break;
 			default:
@@ -264,7 +275,34 @@ namespace DBSchemaViewer.FrontEnd.Main
 				_TableMoveByDraggingTableObject.ReleaseMouseCapture();
 				_TableMoveByDraggingTrackingMouse = false;
 			}
+			EndRelationByDragging();
 			Cursor = Cursors.Arrow;
+		}
+
+		private void TableControl_LButtonUpBubbled(object o, TableCtlMouseOperationBubblingArgs e)
+		{
+			CtlDBTable r = (o as CtlDBTable);
+
+			if (_CreateRelationByDraggingTrackingMouse)
+			{
+				_relationByDragging.TableDestinationID = r.EntityTable_info.InternalID;
+				_relationByDragging.RelationFields[0].FieldDestination = e.fieldID;
+				((App)Application.Current).Controller.RunCommand(this, new MsgCreateRelation(MessageType.CreateRelation) { relation = _relationByDragging });
+			}
+			EndRelationByDragging();
+		}
+
+		/// <summary>
+		/// Any release ends a relation drag: the temporary line leaves the canvas.
+		/// </summary>
+		private void EndRelationByDragging()
+		{
+			if (_temporaryRelationControlToShowMotionWhenDragging != null)
+			{
+				ctlDiagramView.LayoutRoot.Children.Remove(_temporaryRelationControlToShowMotionWhenDragging);
+				_temporaryRelationControlToShowMotionWhenDragging = null;
+			}
+			_CreateRelationByDraggingTrackingMouse = false;
 		}
 		#endregion
 
@@ -294,6 +332,8 @@ namespace DBSchemaViewer.FrontEnd.Main
             // Z-order among the canvas children: temporary drag line at 5 above tables at 3 above
             // relationships at 2.
             newRelationshipControl.SetValue(Canvas.ZIndexProperty, 5);
+            // Kept out of hit testing, so the release reaches the field under the pointer.
+            newRelationshipControl.IsHitTestVisible = false;
 
             _relationshipDraggingHelper.SetPointOriginAndDestinationFromTemporaryDragRelationship(_dynamicCOntrolsListHelper, newRelationshipControl, destination);
 
@@ -428,6 +468,7 @@ namespace DBSchemaViewer.FrontEnd.Main
 
             //Propagate
             tableControl.LButtonDownBubbled +=new CtlDBTable.LButtonDownBubblingEventHandler(TableControl_LButtonDownBubbled);
+            tableControl.LButtonUpBubbled +=new CtlDBTable.LButtonUpBubblingEventHandler(TableControl_LButtonUpBubbled);
 
 			//Store InternalID inside dictionary with given the table control index
 			this._dynamicCOntrolsListHelper.AddTableControl(newTable.InternalID, tableControl);

@@ -36,6 +36,9 @@ namespace DBSchemaViewer.Business.Controller
                 case MessageType.UpdateTableCanvasPosition:
                     UpdateTableCanvasPosition((MsgUpdateTableCanvasPosition)msg);
                     break;
+                case MessageType.CreateRelation:
+                    CreateRelation((MsgCreateRelation)msg);
+                    break;
                 default:
                     break;
             }
@@ -79,6 +82,26 @@ namespace DBSchemaViewer.Business.Controller
                 {
                     view.UpdateRelationControlCanvasPosition(relation);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Stores the relation and marks each of its destination fields as a foreign key.
+        /// </summary>
+        private void CreateRelation(MsgCreateRelation msg)
+        {
+            int relationID = _relationDAL.CreateRelation(msg.relation).InternalID;
+            EntityRelation relation = _relationDAL.GetRelationByRelationID(relationID);
+            foreach (EntityRelationField field in relation.RelationFields)
+            {
+                _tableDAL.UpdateFKField(relation.TableDestinationID, field.FieldDestination, true);
+            }
+            EntityTable destinationTable = _tableDAL.GetTable(relation.TableDestinationID);
+
+            foreach (IViewMainPage view in _views)
+            {
+                view.CreateRelationControl(relation);
+                view.UpdateTableEntityOnControlButNotUI(destinationTable);
             }
         }
         #endregion

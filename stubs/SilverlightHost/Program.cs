@@ -3,8 +3,11 @@
 // view receives, loads the XML file named on the command line as the page's script does through
 // LoadXMLContentIntoDBSchemaViewer, then reads commands from standard input:
 //   move TABLEID X Y    what Page sends while a table's heading is dragged there
+//   relate FROMTABLEID FROMFIELDID TOTABLEID TOFIELDID
+//                       what Page sends when a relation is dragged from a field to a field
 // and at the end prints the stored document.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -36,9 +39,12 @@ namespace DBSchemaViewer.Stubs.SilverlightHost
 
         public void CreateTableControl(EntityTable newTable)
         {
-            string fields = string.Join(", ", newTable.Fields.Select(f =>
-                $"{f.InternalID} {f.FieldName}{(f.IsPrimaryKey ? " PK" : "")}{(f.IsForeignKey ? " FK" : "")}"));
-            Console.WriteLine(Invariant($"CreateTableControl {newTable.InternalID} {newTable.Name} at ({newTable.CanvasCoordinates.X}, {newTable.CanvasCoordinates.Y}): {fields}"));
+            Console.WriteLine("CreateTableControl " + Describe(newTable));
+        }
+
+        public void UpdateTableEntityOnControlButNotUI(EntityTable modifiedTable)
+        {
+            Console.WriteLine("UpdateTableEntityOnControlButNotUI " + Describe(modifiedTable));
         }
 
         public void CreateRelationControl(EntityRelation newRelation)
@@ -54,6 +60,13 @@ namespace DBSchemaViewer.Stubs.SilverlightHost
         public void UpdateRelationControlCanvasPosition(EntityRelation relation)
         {
             Console.WriteLine("UpdateRelationControlCanvasPosition " + Describe(relation));
+        }
+
+        private static string Describe(EntityTable table)
+        {
+            string fields = string.Join(", ", table.Fields.Select(f =>
+                $"{f.InternalID} {f.FieldName}{(f.IsPrimaryKey ? " PK" : "")}{(f.IsForeignKey ? " FK" : "")}"));
+            return Invariant($"{table.InternalID} {table.Name} at ({table.CanvasCoordinates.X}, {table.CanvasCoordinates.Y}): {fields}");
         }
 
         private static string Describe(EntityRelation relation)
@@ -95,6 +108,14 @@ namespace DBSchemaViewer.Stubs.SilverlightHost
                     msg.tableID = int.Parse(words[1]);
                     msg.newPosition = new Point(double.Parse(words[2], CultureInfo.InvariantCulture), double.Parse(words[3], CultureInfo.InvariantCulture));
                     controller.RunCommand(view, msg);
+                }
+                else if (words.Length == 5 && words[0] == "relate")
+                {
+                    EntityRelation relation = new EntityRelation();
+                    relation.TableOriginID = int.Parse(words[1]);
+                    relation.TableDestinationID = int.Parse(words[3]);
+                    relation.LstRelationFields = new List<EntityRelationField>() { new EntityRelationField() { FieldOrigin = int.Parse(words[2]), FieldDestination = int.Parse(words[4]) } };
+                    controller.RunCommand(view, new MsgCreateRelation(MessageType.CreateRelation) { relation = relation });
                 }
                 else if (words.Length > 0)
                 {

@@ -15,5 +15,6 @@ namespace DBSchemaViewer.Business.Controller.IViews
         void CreateRelationControl(EntityRelation newRelation);
         void RefreshMainCanvas();
         void UpdateRelationControlCanvasPosition(EntityRelation relation);
+        void UpdateTableEntityOnControlButNotUI(EntityTable modifiedTable);
     }
 }

@@ -3,7 +3,8 @@ namespace DBSchemaViewer.Business.Controller.Messages
     public enum MessageType
     {
         LoadStringContentIntoDiag,
-        UpdateTableCanvasPosition
+        UpdateTableCanvasPosition,
+        CreateRelation
     }
 
     /// <summary>
