@@ -17,6 +17,7 @@ using DBSchemaViewer.BackEnd.ModelXML;
 using DBSchemaViewer.Business.Controller;
 using DBSchemaViewer.Business.Controller.IViews;
 using DBSchemaViewer.Business.Controller.Messages;
+using static System.FormattableString;
 
 namespace DBSchemaViewer.Stubs.SilverlightHost
 {
@@ -73,11 +74,6 @@ namespace DBSchemaViewer.Stubs.SilverlightHost
         {
             string fields = string.Join(", ", relation.RelationFields.Select(f => $"{f.FieldOrigin} -> {f.FieldDestination}"));
             return $"{relation.InternalID}: table {relation.TableOriginID} -> table {relation.TableDestinationID}, fields {fields}";
-        }
-
-        private static string Invariant(FormattableString text)
-        {
-            return text.ToString(CultureInfo.InvariantCulture);
         }
     }
 
