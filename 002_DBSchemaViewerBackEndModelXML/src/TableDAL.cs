@@ -1,5 +1,5 @@
 using DBSchemaViewer.BackEnd.Entities;
-using DBSchemaViewer.BackEnd.ModelXML.Helpers;
+using DBSchemaViewer.BackEnd.CommonHelpers;
 using System;
 using System.Linq;
 using System.Windows;
@@ -126,7 +126,7 @@ namespace DBSchemaViewer.BackEnd.ModelXML
 					{
 						InternalID = Convert.ToInt32(p.Attribute("id").Value),
 						Name = p.Element("name").Value,
-						Fields = CollectionHelper.ConvertFromListToObservableCollection(
+						Fields = ListConverter<EntityTableFieldEntry>.ConvertListToObservableCollection(
 								(
 									from pFields in p.Element("fields").Elements("field")
 									select new EntityTableFieldEntry
@@ -200,7 +200,7 @@ namespace DBSchemaViewer.BackEnd.ModelXML
 						Convert.ToSingle(tableNode.Attribute("posx").Value),
 						Convert.ToSingle(tableNode.Attribute("posy").Value)
 						);
-				table.Fields = CollectionHelper.ConvertFromListToObservableCollection(
+				table.Fields = ListConverter<EntityTableFieldEntry>.ConvertListToObservableCollection(
 								(
 									from pFields in tableNode.Element("fields").Elements("field")
 									select new EntityTableFieldEntry()
