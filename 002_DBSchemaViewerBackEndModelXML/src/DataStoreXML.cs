@@ -62,8 +62,8 @@ namespace DBSchemaViewer.BackEnd.ModelXML
         }
 
         /// <summary>
-        /// Replaces any current document. The seed starts at 1, but this field is not reset here,
-        /// so the first NextID continues from the previous document's counter.
+        /// Replaces any current document. The seed starts at 1 and the counter is reset to it, so
+        /// the first NextID gives 2.
         /// </summary>
         public void NewDocument()
         {
@@ -80,6 +80,7 @@ namespace DBSchemaViewer.BackEnd.ModelXML
             //Root
 
             _root = new XElement("root", new XElement("header", header), new XElement("body", body));
+            _lastInternalID = 1;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using DBSchemaViewer.BackEnd.Entities;
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace DBSchemaViewer.BackEnd.ModelXML
@@ -24,8 +25,8 @@ namespace DBSchemaViewer.BackEnd.ModelXML
 
                 if (settingsCanvas != null)
                 {
-                    entityDocumentSettings.CanvasSize.Width = Convert.ToDouble(settingsCanvas.Attribute("x").Value);
-                    entityDocumentSettings.CanvasSize.Height = Convert.ToDouble(settingsCanvas.Attribute("y").Value);
+                    entityDocumentSettings.CanvasSize.Width = Convert.ToDouble(settingsCanvas.Attribute("x").Value, CultureInfo.InvariantCulture);
+                    entityDocumentSettings.CanvasSize.Height = Convert.ToDouble(settingsCanvas.Attribute("y").Value, CultureInfo.InvariantCulture);
                     // The engine is read only inside the canvassize check, so it stays at its
                     // default when canvassize is absent, and throws if canvassize exists but
                     // dbengine does not.
