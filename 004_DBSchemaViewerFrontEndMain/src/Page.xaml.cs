@@ -247,6 +247,8 @@ namespace DBSchemaViewer.FrontEnd.Main
                     CtlDBTable tableHeaderControlhit = GetFirstTableHeaderHitFromPointPosition(motionPosition);
                     if (tableHeaderControlhit != null)
                         Cursor = Cursors.Hand;
+                    else
+                        Cursor = Cursors.Arrow;
                 }
                 else
                 {

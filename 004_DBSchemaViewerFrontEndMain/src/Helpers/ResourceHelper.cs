@@ -15,7 +15,10 @@ namespace DBSchemaViewer.FrontEnd.Main.Helpers
         {
             var st = Application.GetResourceStream(new Uri("Resources/" + imageName, UriKind.Relative));
             BitmapImage photo = new BitmapImage();
-            photo.SetSource(st.Stream);
+            using (Stream stream = st.Stream)
+            {
+                photo.SetSource(stream);
+            }
             return photo;
         }
 	}
