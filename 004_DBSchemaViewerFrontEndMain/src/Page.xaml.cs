@@ -208,21 +208,19 @@ namespace DBSchemaViewer.FrontEnd.Main
 				double finalTableTop = currTableTop + verticalOffsetToCanvasPosition;
 				double finalTableLeft = currTableLeft + horizontalOffsetToCanvasPosition;
 
-				bool OutOfBoundsTop = false;
-				bool OutOfBoundsLeft = false;
-				// Despite the names, the flags are true when the new position stays inside the
-				// canvas, and only then is that axis applied.
-				IsTableDraggingOutOfBounds(_TableMoveByDraggingTableObject, finalTableLeft , finalTableTop, out OutOfBoundsTop, out OutOfBoundsLeft);
+				bool InBoundsTop = false;
+				bool InBoundsLeft = false;
+				IsTableDraggingInBounds(_TableMoveByDraggingTableObject, finalTableLeft , finalTableTop, out InBoundsTop, out InBoundsLeft);
 
 				//If next top position won't get the Table outside canvas, change object top.
-				if (OutOfBoundsTop)
+				if (InBoundsTop)
 				{
 					currTableTop = finalTableTop;
 					_TableMoveByDraggingTableObject.SetValue(Canvas.TopProperty, currTableTop);
 				}
 
 				//If next left position won't get the Table outside canvas, change object left.
-				if (OutOfBoundsLeft)
+				if (InBoundsLeft)
 				{
 					currTableLeft=finalTableLeft;
 					_TableMoveByDraggingTableObject.SetValue(Canvas.LeftProperty, currTableLeft);
@@ -308,8 +306,8 @@ namespace DBSchemaViewer.FrontEnd.Main
 		}
 		#endregion
 
-		#region isTableOutOfBounds flags uses
-		private void IsTableDraggingOutOfBounds(CtlDBTable tableControl, double finalLeftValue, double finalTopValue, out bool topOutOfBounds, out bool leftOutOfBounds)
+		#region isTableInBounds flags uses
+		private void IsTableDraggingInBounds(CtlDBTable tableControl, double finalLeftValue, double finalTopValue, out bool topInBounds, out bool leftInBounds)
         {
 			double currCanvasActualWidth = ctlDiagramView.LayoutRoot.Width;
 			double currCanvasActualHeight = ctlDiagramView.LayoutRoot.Height;
@@ -318,8 +316,8 @@ namespace DBSchemaViewer.FrontEnd.Main
 
 			// Strict less-than means the table's far edge cannot touch the canvas edge;
 			// ActualWidth and ActualHeight are 0 before layout.
-			leftOutOfBounds = (finalLeftValue >= 0 && (finalLeftValue + currUserControlActualWidth) < currCanvasActualWidth);
-			topOutOfBounds = (finalTopValue >= 0 && (finalTopValue + currUserControlActualHeight) < currCanvasActualHeight);
+			leftInBounds = (finalLeftValue >= 0 && (finalLeftValue + currUserControlActualWidth) < currCanvasActualWidth);
+			topInBounds = (finalTopValue >= 0 && (finalTopValue + currUserControlActualHeight) < currCanvasActualHeight);
         }
 		#endregion
 
