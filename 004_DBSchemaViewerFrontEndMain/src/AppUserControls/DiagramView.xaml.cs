@@ -31,12 +31,11 @@ namespace DBSchemaViewer.FrontEnd.Main.AppUserControls
         {
             Size LayoutRootScaledSize = GetLayoutCanvasScaledSize();
 
-            // A flag true here means the viewer is larger than the zoomed canvas, so the bar is
-            // hidden; the naming reads inverted against its use.
-            bool needHScroll = ScrViewer.Width > LayoutRootScaledSize.Width;
-            bool needVScroll = ScrViewer.Height > LayoutRootScaledSize.Height;
-            ScrViewer.HorizontalScrollBarVisibility = needHScroll ? ScrollBarVisibility.Hidden : ScrollBarVisibility.Visible;
-            ScrViewer.VerticalScrollBarVisibility = needVScroll ? ScrollBarVisibility.Hidden : ScrollBarVisibility.Visible;
+            // A flag is true when the viewer is larger than the zoomed canvas, so the bar is hidden.
+            bool hideHScroll = ScrViewer.Width > LayoutRootScaledSize.Width;
+            bool hideVScroll = ScrViewer.Height > LayoutRootScaledSize.Height;
+            ScrViewer.HorizontalScrollBarVisibility = hideHScroll ? ScrollBarVisibility.Hidden : ScrollBarVisibility.Visible;
+            ScrViewer.VerticalScrollBarVisibility = hideVScroll ? ScrollBarVisibility.Hidden : ScrollBarVisibility.Visible;
 
             // Runs after the scale change so offsets are corrected against the new scaled size;
             // otherwise a zoomed-out view keeps a scroll position past the end of the content.
