@@ -8,14 +8,14 @@ namespace DBSchemaViewer.FrontEnd.Main.Helpers
     public class RelationshipDraggingHelper
     {
         /// <summary>
-        /// Returns an offset, not a position: the origin table's width when its left edge is left
-        /// of the destination's right edge, else 0. For example, origin 100, destination 300, width
-        /// 80 gives 380 &gt; 100, so the offset is the origin width.
+        /// Returns the origin table's width when its left edge is left of the destination's right
+        /// edge, else 0. For example, origin 100, destination 300, width 80 gives 380 &gt; 100, so
+        /// the offset is the origin width.
         /// </summary>
-        public double RelationShipControlOriginPositionX(Point origin, Point destination, double originTableWidth, double destinationTable)
+        public double RelationShipControlOriginOffsetX(Point origin, Point destination, double originTableWidth, double destinationTableWidth)
         {
             double OriginOffset = 0;
-            if (origin.X < (destination.X + destinationTable))
+            if (origin.X < (destination.X + destinationTableWidth))
             {
                 OriginOffset += originTableWidth;
             }
@@ -26,7 +26,7 @@ namespace DBSchemaViewer.FrontEnd.Main.Helpers
         /// Returns the destination table's width when the origin's right edge passes the
         /// destination's left edge, else 0.
         /// </summary>
-        public double RelationShipControlDestinationPositionX(Point origin, Point destination, double originTableWidth, double destinationTableWidth)
+        public double RelationShipControlDestinationOffsetX(Point origin, Point destination, double originTableWidth, double destinationTableWidth)
         {
             double DestinationOffset = 0;
             if ((origin.X + originTableWidth) > destination.X)
@@ -70,14 +70,14 @@ namespace DBSchemaViewer.FrontEnd.Main.Helpers
             // Destination width is passed as 0 because the end is a bare cursor point, so the
             // origin takes its right edge whenever the table's left edge is left of the cursor.
             // For example, left 100, width 150 and cursor X 120 give an origin X of 250.
-            double OriginXOffset = RelationShipControlOriginPositionX(Origin, Destination, table1Control.getTableWidth(), 0);
+            double OriginXOffset = RelationShipControlOriginOffsetX(Origin, Destination, table1Control.getTableWidth(), 0);
             Origin.X = Origin.X + OriginXOffset;
 
             // Both flags are true only when the origin edge lies to the right of the cursor.
-            bool MainLineFlag = (Origin.X - Destination.X) > 0;
-            bool OriginFlag = (Origin.X - Destination.X) > 0;
+            bool DoNotShowTwistedConnector = (Origin.X - Destination.X) > 0;
+            bool ShowTwistedFork = (Origin.X - Destination.X) > 0;
 
-            RelationshipControl.SetOriginAndDestination(Origin, Destination, MainLineFlag, OriginFlag);
+            RelationshipControl.SetOriginAndDestination(Origin, Destination, DoNotShowTwistedConnector, ShowTwistedFork);
         }
 
         public void SetPointOriginAndDestinationFromGivenRelationshipEntity(DynamicControlsListHelper controlListHelper, CtlDBRelationship RelationshipControl)
@@ -101,8 +101,8 @@ namespace DBSchemaViewer.FrontEnd.Main.Helpers
 
             // Both offsets must be computed from the raw left positions before either point is
             // shifted. Otherwise the second test would see a moved origin.
-            double OriginXOffset = RelationShipControlOriginPositionX(Origin,Destination,table1Control.getTableWidth(),table2Control.getTableWidth());
-            double DestinationXOffset = RelationShipControlDestinationPositionX(Origin, Destination, table1Control.getTableWidth(), table2Control.getTableWidth());
+            double OriginXOffset = RelationShipControlOriginOffsetX(Origin,Destination,table1Control.getTableWidth(),table2Control.getTableWidth());
+            double DestinationXOffset = RelationShipControlDestinationOffsetX(Origin, Destination, table1Control.getTableWidth(), table2Control.getTableWidth());
 
 
             Origin.X = Origin.X + OriginXOffset;
