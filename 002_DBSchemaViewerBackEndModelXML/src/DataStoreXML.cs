@@ -186,8 +186,8 @@ namespace DBSchemaViewer.BackEnd.ModelXML
         public XElement[] ReturnAllRelations()
         {
             XElement db = RelationsBranch;
-            return (from ptable in db.Elements("relation")
-                    select ptable).ToArray();
+            return (from prelation in db.Elements("relation")
+                    select prelation).ToArray();
         }
 
         public XElement SearchRelation(int relationID)

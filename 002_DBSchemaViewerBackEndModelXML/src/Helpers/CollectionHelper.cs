@@ -13,14 +13,14 @@ namespace DBSchemaViewer.BackEnd.ModelXML.Helpers
         #region Public Methods
         public static ObservableCollection<EntityTableFieldEntry> ConvertFromListToObservableCollection(List<EntityTableFieldEntry> listToConvert)
         {
-            ObservableCollection<EntityTableFieldEntry> ObservableCollection = new ObservableCollection<EntityTableFieldEntry>();
+            ObservableCollection<EntityTableFieldEntry> observableCollection = new ObservableCollection<EntityTableFieldEntry>();
 
             foreach (EntityTableFieldEntry obj in listToConvert)
             {
-                ObservableCollection.Add(obj);
+                observableCollection.Add(obj);
             }
 
-            return ObservableCollection;
+            return observableCollection;
         }
         #endregion
     }
