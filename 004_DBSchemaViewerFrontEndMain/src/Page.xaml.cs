@@ -145,15 +145,15 @@ namespace DBSchemaViewer.FrontEnd.Main
 			//We are working in a concept a bit like "Move by Dragging"
 			_TableMoveByDraggingMouseBeginX = e.mousePosition.X;
 			_TableMoveByDraggingMouseBeginY = e.mousePosition.Y;
-			CtlDBTable r = (o as CtlDBTable);
+			CtlDBTable tableCtl = (o as CtlDBTable);
 
-            SelectNewControl(r);
+            SelectNewControl(tableCtl);
 
 			switch (e.mouseCommand)
 			{
 			case TableCtlMouseOperationBubblingArgs.MouseOperationCommandsEnum.DRAG_TABLE:
 				
-				_TableMoveByDraggingTableObject = r;
+				_TableMoveByDraggingTableObject = tableCtl;
 				// Capturing the mouse keeps move and button-up events arriving while the pointer
 				// leaves the table during a fast drag.
 				_TableMoveByDraggingTableObject.CaptureMouse();
@@ -166,7 +166,7 @@ namespace DBSchemaViewer.FrontEnd.Main
 
 				//The relation starts on the pressed field; its destination is set when a field is released
 				_relationByDragging = new EntityRelation();
-				_relationByDragging.TableOriginID = r.EntityTable_info.InternalID;
+				_relationByDragging.TableOriginID = tableCtl.EntityTable_info.InternalID;
 				_relationByDragging.LstRelationFields = new List<EntityRelationField>() { new EntityRelationField() { FieldOrigin = e.fieldID } };
 
 				_temporaryRelationControlToShowMotionWhenDragging = CreateTemporaryRelationControl(_relationByDragging, SumToolBarAddScrollAndZoomOffsetsToCurrentMousePosition(e.mousePosition));
@@ -258,11 +258,10 @@ namespace DBSchemaViewer.FrontEnd.Main
             // are accounted for.
             if (_temporaryRelationControlToShowMotionWhenDragging != null)
             {
-                CtlDBRelationship temporaryRelationControlTarget = _temporaryRelationControlToShowMotionWhenDragging;
                 Point destinationHandle = e.GetPosition(this);
                 destinationHandle = SumToolBarAddScrollAndZoomOffsetsToCurrentMousePosition(destinationHandle);
 
-                _relationshipDraggingHelper.SetPointOriginAndDestinationFromTemporaryDragRelationship(_dynamicCOntrolsListHelper, temporaryRelationControlTarget, destinationHandle);
+                _relationshipDraggingHelper.SetPointOriginAndDestinationFromTemporaryDragRelationship(_dynamicCOntrolsListHelper, _temporaryRelationControlToShowMotionWhenDragging, destinationHandle);
             }
 		}
 
@@ -281,11 +280,11 @@ namespace DBSchemaViewer.FrontEnd.Main
 
 		private void TableControl_LButtonUpBubbled(object o, TableCtlMouseOperationBubblingArgs e)
 		{
-			CtlDBTable r = (o as CtlDBTable);
+			CtlDBTable tableCtl = (o as CtlDBTable);
 
 			if (_CreateRelationByDraggingTrackingMouse)
 			{
-				_relationByDragging.TableDestinationID = r.EntityTable_info.InternalID;
+				_relationByDragging.TableDestinationID = tableCtl.EntityTable_info.InternalID;
 				_relationByDragging.RelationFields[0].FieldDestination = e.fieldID;
 				((App)Application.Current).Controller.RunCommand(this, new MsgCreateRelation(MessageType.CreateRelation) { relation = _relationByDragging });
 			}
