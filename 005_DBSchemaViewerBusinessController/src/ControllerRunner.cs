@@ -90,8 +90,7 @@ namespace DBSchemaViewer.Business.Controller
         /// </summary>
         private void CreateRelation(MsgCreateRelation msg)
         {
-            int relationID = _relationDAL.CreateRelation(msg.relation).InternalID;
-            EntityRelation relation = _relationDAL.GetRelationByRelationID(relationID);
+            EntityRelation relation = _relationDAL.CreateRelation(msg.relation);
             foreach (EntityRelationField field in relation.RelationFields)
             {
                 _tableDAL.UpdateFKField(relation.TableDestinationID, field.FieldDestination, true);
